@@ -83,7 +83,7 @@ public class Transform : Component
     Vector3 local;
     internal readonly List<Transform> children = new();
     public Transform parent { get; private set; }
-    public Quaternion localRotation = new Quaternion(0, 0, 0, 1);
+    public Quaternion localRotation = Quaternion.Euler(Vector3.zero);
 
     public Vector3 position
     {
@@ -149,7 +149,7 @@ public static class Engine
         Time.time += Time.deltaTime;
     }
 
-    public static void Clear()
+    internal static void Clear()
     {
         objects.Clear();
         destroyed.Clear();

@@ -43,9 +43,9 @@ public static class Input
     public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
     public static bool GetKey(KeyCode key) => held.Contains(key);
 
-    // "Mouse X" or "Mouse Y": the pointer's move over this frame, in pixels.
+    // "Mouse X" or "Mouse Y": the pointer's move over this frame, a tenth of its pixels.
     public static float GetAxis(string axisName) =>
-        axisName == "Mouse X" ? mousePosition.x - lastMouse.x : mousePosition.y - lastMouse.y;
+        (axisName == "Mouse X" ? mousePosition.x - lastMouse.x : mousePosition.y - lastMouse.y) / 10;
 
     public static void Press(KeyCode key)
     {
@@ -85,7 +85,7 @@ public static class PlayerPrefs
 
 public class SpriteRenderer : Component
 {
-    public Color color;
+    public Color color = new Color(1, 1, 1, 1);
 }
 
 public class LineRenderer : Component

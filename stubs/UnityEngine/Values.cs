@@ -30,22 +30,14 @@ public record struct Vector3(float x, float y, float z)
     public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
-public record struct Quaternion(float x, float y, float z, float w)
+public record struct Quaternion(System.Numerics.Quaternion value)
 {
-    public static Quaternion AngleAxis(float angle, Vector3 axis)
-    {
-        var n = axis.normalized * MathF.Sin(angle * MathF.PI / 360);
-        return new Quaternion(n.x, n.y, n.z, MathF.Cos(angle * MathF.PI / 360));
-    }
+    public static Quaternion AngleAxis(float angle, Vector3 axis) =>
+        new(System.Numerics.Quaternion.CreateFromAxisAngle(new(axis.x, axis.y, axis.z), angle * MathF.PI / 180));
 
-    public static Quaternion Euler(Vector3 e) =>
-        AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, new Vector3(0, 0, 1));
+    public static Quaternion Euler(Vector3 e) => AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, new Vector3(0, 0, 1));
 
-    public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
-        a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-        a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
-        a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
-        a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.value * b.value);
 }
 
 public record struct Color(float r, float g, float b, float a)
