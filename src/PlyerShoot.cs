@@ -22,7 +22,7 @@ public class PlyerShoot : MonoBehaviour
     private AudioSource aio;
     public float gravityScale=1;
     public int distanceStep = 10;
-    public int lastDistanceStep=10;
+    public int lastDistanceStep=0;
     public float forceDistance;
     public GameObject[] textAni;
     public GameObject exitUI;

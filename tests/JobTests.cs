@@ -224,18 +224,21 @@ public class JobTests
     }
 
     [Fact]
-    public void BallPassesUpThroughFloorsAndLabelsAndGravityFollowItsHeight()
+    public void BallPassesUpThroughFloorsAndLabelsAndGravityStepFollowItsHeight()
     {
         var ball = Load(1);
         var shoot = ball.GetComponent<PlyerShoot>();
-        float gravity = shoot.gravityScale;
-        Launch(500, 40);
+        Launch(500, 1);
+        Assert.Equal(1, ball.GetComponent<Rigidbody2D>().gravityScale);
+        Run(39);
         Assert.Null(ball.transform.parent);
         Assert.Equal(((int)(ball.transform.position.y + 1.213f)).ToString(), shoot.currentScore.text);
-        Assert.Equal(gravity - 0.15f, shoot.gravityScale, 3);
-        Run(150);
+        Assert.Equal(0.85f, shoot.gravityScale, 3);
+        Run(80);
+        Assert.Equal(0.7f, shoot.gravityScale, 3);
+        Run(60);
         Assert.True(int.Parse(shoot.maxScroe.text) > int.Parse(shoot.currentScore.text));
-        Assert.Equal(gravity, shoot.gravityScale, 3);
+        Assert.Equal(0.85f, shoot.gravityScale, 3);
     }
 
     [Theory]
