@@ -22,13 +22,13 @@ public class FloorMap : MonoBehaviour
         //设置开始的地图
         for (int i = 0; i < maxFloorNum; i++)
         {
-            // Values 4 to 9 pick floorPerfab[0] and 0 to 3 pick floorPerfab[1], a 60/40 split.
+            // Values 4 to 9 pick floorPerfab[0], 0 to 1 floorPerfab[1] and 2 to 3 floorPerfab[2].
             int current = Random.Range(0, 10);
             if (current > 3)
             {
                 currentObj = floorPerfab[0];
             }
-            else if (current < 5)
+            else if (current < 2)
             {
                 currentObj = floorPerfab[1];
             }
@@ -66,7 +66,7 @@ public class FloorMap : MonoBehaviour
             {
                 currentObj = floorPerfab[0];
             }
-            else if (current < 5)
+            else if (current < 2)
             {
                 currentObj = floorPerfab[1];
             }

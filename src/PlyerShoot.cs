@@ -250,6 +250,7 @@ public class PlyerShoot : MonoBehaviour
     }
     public void PlayAgain()
     {
+        PlayerPrefs.DeleteAll();
          SceneManager.LoadScene(1);
     }
 

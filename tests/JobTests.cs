@@ -72,6 +72,7 @@ public class JobTests
         Assert.Single(more.Select(o => o.name).Distinct());
         Assert.Equal(Enumerable.Range(1, 20).Select(i => floors[19].y + 2.5f * i), more.Select(o => o.transform.position.y));
         Assert.All(more, o => Assert.InRange(o.transform.position.x, -2.31f, 2.31f));
+        Assert.Contains("FloorThree(Clone)", Enumerable.Range(0, 5).SelectMany(i => { Load(0); return Engine.objects.Select(o => o.name).ToList(); }));
     }
 
     [Fact]
@@ -288,7 +289,9 @@ public class JobTests
         Run(1);
         Assert.True(Shown("ExitUI"));
         ball.GetComponent<PlyerShoot>().PlayAgain();
+        Run(1);
         Assert.NotSame(ball, Find("Ball"));
+        Near(Vector3.zero, Find("Ball").transform.position);
         Assert.False(Shown("ExitUI"));
     }
 
