@@ -13,12 +13,12 @@ public class Line : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		Vector3 find = Camera.main.WorldToScreenPoint(transform.position);
+		Vector3 screenPoint = Camera.main.WorldToScreenPoint(transform.position);
 		m_VecMouse.x = Input.mousePosition.x;
 		m_VecMouse.y = Input.mousePosition.y;
 		// Keeps the object's current depth from the camera, so it follows the mouse in its own
 		// plane.
-		m_VecMouse.z = find.z;
+		m_VecMouse.z = screenPoint.z;
 		transform.position = Camera.main.ScreenToWorldPoint(m_VecMouse);
 	}
 }
