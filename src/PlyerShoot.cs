@@ -19,7 +19,7 @@ public class PlyerShoot : MonoBehaviour
     private float currentDistance;
     private float maxDistance;
     public Test tes;
-    private AudioSource aio;
+    private AudioSource audioSource;
     public float gravityScale=1;
     public int distanceStep = 10;
     public int lastDistanceStep=0;
@@ -33,7 +33,7 @@ public class PlyerShoot : MonoBehaviour
     {
         rig = GetComponent<Rigidbody2D>();
         line = transform.Find("Line").GetComponent<LineRenderer>();
-        aio = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         // Missing keys read as 0, so a first run starts at the origin and grounded, since "inSky"
         // 0 is not 1.
         float x = PlayerPrefs.GetFloat("x");
@@ -103,17 +103,17 @@ public class PlyerShoot : MonoBehaviour
             forceDistance = Mathf.Clamp(Vector3.Distance(mouse, curPos),0f,5f);
             if(forceDistance<=1.5)
             {
-                aio.volume = 0.3f;
+                audioSource.volume = 0.3f;
             }
             else if(forceDistance>=1.5&&forceDistance<3.5)
             {
-                aio.volume = 0.6f;
+                audioSource.volume = 0.6f;
             }
             else if(forceDistance>=3.5)
             {
-                aio.volume = 1.0f;
+                audioSource.volume = 1.0f;
             }
-            aio.Play();
+            audioSource.Play();
             // Velocity is zeroed first so the launch does not add to any leftover motion.
             rig.velocity = Vector3.zero;
             // Restores gravity, which landing on a floor set to 0.
